@@ -11,7 +11,7 @@ namespace ResUpdate
     /// </summary>
     public class CheckIsInAuditCommand : Command
     {
-        static string UrlAuditStatus = "https://res.example/xblnumber/check/applestore/{0}/status.txt";
+        static string UrlAuditStatus { get { return Config.UrlAuditStatus; } }
 
         protected override void StartCommand()
         {
