@@ -74,7 +74,7 @@ namespace UnityEngine
 		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
 	}
 
-	public class WWW
+	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient();
 		public readonly string text;
@@ -96,6 +96,9 @@ namespace UnityEngine
 				error = e.GetBaseException().Message;
 			}
 		}
+
+		// The answer is read whole when made, so there is nothing left to release.
+		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass

@@ -23,17 +23,21 @@ public class StartupTests
 	public void ServerErrorTimeOutOrNoNetworkKeepLocalConfigAndSucceed()
 	{
 		string answer = null;
-		using (var server = new TestServer(path => { Thread.Sleep(answer == null ? 0 : 4000); return answer; }, "urlConfig", "config"))
+		int delay = 0;
+		using (var server = new TestServer(path => { Thread.Sleep(delay); return answer; }, "urlConfig", "config"))
 		{
 			var resVersion = Config.ResVersion;
 			Assert.Equal(Command.Status.Success, TestServer.Run(new InitConfigFromServer()));
+			answer = "no json";
+			Assert.Equal(Command.Status.Success, TestServer.Run(new InitConfigFromServer()));
 			answer = "{\"resVersion\":\"late\"}";
+			delay = 4000;
 			Assert.Equal(Command.Status.Success, TestServer.Run(new InitConfigFromServer()));
 			Application.internetReachability = NetworkReachability.NotReachable;
 			var status = TestServer.Run(new InitConfigFromServer());
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			Assert.Equal(Command.Status.Success, status);
-			Assert.Equal(2, server.requests.Count);
+			Assert.Equal(3, server.requests.Count);
 			Assert.Equal(resVersion, Config.ResVersion);
 		}
 	}
@@ -46,6 +50,10 @@ public class StartupTests
 		{
 			Config.IsInAudit = true;
 			TestServer.Run(new CheckIsInAuditCommand());
+			Assert.False(Config.IsInAudit);
+			Config.IsInAudit = true;
+			answer = "no json";
+			Assert.Equal(Command.Status.Success, TestServer.Run(new CheckIsInAuditCommand()));
 			Assert.False(Config.IsInAudit);
 			Config.IsInAudit = true;
 			answer = null;

@@ -30,9 +30,11 @@ namespace Framework
 
 		IEnumerator LoadRemote(string url, Action<YResource> callback)
 		{
-			var w = new WWW(url);
-			yield return w;
-			callback(new YResource { text = w.text, error = w.error });
+			using (var w = new WWW(url))
+			{
+				yield return w;
+				callback(new YResource { text = w.text, error = w.error });
+			}
 		}
 	}
 }

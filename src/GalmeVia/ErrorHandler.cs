@@ -79,8 +79,8 @@ namespace GalmeVia
             rc.AddField("typ", this.typ);
             rc.AddField("data", this.data);
             rc.AddField("appName", "xblMathNumber");
-            var w = new WWW(Config.GetHttpServer("logHttpServer"),  rc);
-            yield return w;
+            using (var w = new WWW(Config.GetHttpServer("logHttpServer"),  rc))
+                yield return w;
         }
     }
 }

@@ -27,11 +27,13 @@ namespace ResUpdate
             {
                 var str = resource.GetText();
 
-                var data = (Dictionary<string, System.Object>)Json.Deserialize(str);
+                var data = Json.Deserialize(str) as Dictionary<string, System.Object>;
+                object status;
+                int value;
 
-                // True only when status is 1. On a load error IsInAudit keeps its previous value,
-                // and the command still succeeds.
-                Config.IsInAudit = Convert.ToInt32(data["status"].ToString()) == 1;
+                // True only when status is 1; a file that is no JSON or has no numeric status makes it
+                // false. On a load error IsInAudit keeps its previous value, and the command still succeeds.
+                Config.IsInAudit = data != null && data.TryGetValue("status", out status) && int.TryParse(Convert.ToString(status), out value) && value == 1;
 
             }
             OnCompleted(Command.Status.Success);

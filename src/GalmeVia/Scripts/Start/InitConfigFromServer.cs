@@ -37,9 +37,11 @@ namespace GalmeVia.Scripts.Start
                 // The cast assumes the manager returns HttpResponse_Lua for this request type.
                 var str = ((HttpResponse_Lua)response).text;
 
-                var data = (System.Collections.Generic.Dictionary<string, System.Object>)Json.Deserialize(str); 
+                var data = Json.Deserialize(str) as System.Collections.Generic.Dictionary<string, System.Object>; 
 
-                Config.OverrideFromServer(data);
+                // An answer that is no JSON object leaves the local config as it is.
+                if (data != null)
+                    Config.OverrideFromServer(data);
             }
             OnCompleted(Command.Status.Success);
         }
