@@ -74,12 +74,12 @@ namespace GalmeVia
         string data = "";
         IEnumerator DoPost()
         {
-            WWWForm rc = new WWWForm();
-            rc.AddField("id", this.id);
-            rc.AddField("typ", this.typ);
-            rc.AddField("data", this.data);
-            rc.AddField("appName", "xblMathNumber");
-            using (var w = new WWW(Config.GetHttpServer("logHttpServer"),  rc))
+            WWWForm form = new WWWForm();
+            form.AddField("id", this.id);
+            form.AddField("typ", this.typ);
+            form.AddField("data", this.data);
+            form.AddField("appName", "xblMathNumber");
+            using (var w = new WWW(Config.GetHttpServer("logHttpServer"),  form))
                 yield return w;
         }
     }

@@ -40,7 +40,7 @@ namespace GalmeVia
 
 		public bool IsPad()
 		{
-			return new AndroidJavaClass("com.galmevia.xblnumber.service.DeviceService").CallStatic<bool>("isPad"); ;
+			return new AndroidJavaClass("com.galmevia.xblnumber.service.DeviceService").CallStatic<bool>("isPad");
 		}
 
 		public string GetDeviceModel()
