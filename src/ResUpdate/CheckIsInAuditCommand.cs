@@ -25,9 +25,7 @@ namespace ResUpdate
         {
             if (string.IsNullOrEmpty(resource.error))
             {
-                var str = resource.GetText();
-
-                var data = Json.Deserialize(str) as Dictionary<string, System.Object>;
+                var data = Json.Deserialize(resource.GetText()) as Dictionary<string, object>;
                 object status;
                 int value;
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Core;
 using Framework;
 using MiniJSON;
@@ -35,9 +36,7 @@ namespace GalmeVia.Scripts.Start
             if (string.IsNullOrEmpty(response.error))
             {
                 // The cast assumes the manager returns HttpResponse_Lua for this request type.
-                var str = ((HttpResponse_Lua)response).text;
-
-                var data = Json.Deserialize(str) as System.Collections.Generic.Dictionary<string, System.Object>; 
+                var data = Json.Deserialize(((HttpResponse_Lua)response).text) as Dictionary<string, object>;
 
                 // An answer that is no JSON object leaves the local config as it is.
                 if (data != null)
